@@ -1,0 +1,59 @@
+using UnityEngine;
+
+
+
+
+public class ScaleToTrigger : MonoBehaviour {
+	public Transform droppingCube;
+	Vector3 oldPosition;
+	bool didMoved;
+	public float xRange = -999;
+	public float yRange = -999;
+	public float zRange = -999;
+	public float fallingTime = 1;
+	// Use this for initialization
+	void Start () {
+		oldPosition = droppingCube.localScale;
+	}
+
+	/// <summary>
+	/// Fires for any collider, with no tag check.
+	/// </summary>
+	void OnTriggerEnter(Collider other){
+
+
+		float valueX = droppingCube.position.x;
+		float valueY = droppingCube.position.y;
+		float valueZ = droppingCube.position.z;
+
+		if(xRange != -999){
+			valueX = xRange;
+		}
+
+		if(yRange != -999){
+			valueY = yRange;
+		}
+
+		if(zRange != -999){
+			valueZ = zRange;
+		}
+
+		// The scale is reached over fallingTime seconds.
+		iTween.ScaleTo (droppingCube.gameObject,iTween.Hash("x",valueX,"y",valueY,"z",valueZ,"time",fallingTime));
+		didMoved = true;
+
+
+	}
+	// Update is called once per frame
+	void Update () {
+		// After a crash the start local scale is restored.
+		if(didMoved && BikeController.crashed){
+			resetOnCrash();
+		}
+	}
+
+	void resetOnCrash(){
+		droppingCube.localScale = oldPosition;
+		didMoved = false;
+	}
+}

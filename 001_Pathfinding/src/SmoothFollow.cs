@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+
+[AddComponentMenu("Camera-Control/Smooth Follow C#")]
+public class SmoothFollow : MonoBehaviour {
+	public Transform target;
+	public float distance = 10.0f;
+	public float height = 5.0f;
+    public float heightDamping = 2.0f;
+    public float rotationDamping = 3.0f;
+    public float cameraFildOfView = 35f;
+
+    void Start ()
+    {
+        if (GetComponent<Camera>() != null)
+        {
+            GetComponent<Camera>().fieldOfView = 35f;
+        }
+    }
+
+	/// <summary>
+	/// Runs in LateUpdate so it reads the target after this frame's movement has been applied.
+	/// </summary>
+	void  LateUpdate ()
+	{
+		// Early out if we don't have a target
+		if (!target)
+			return;
+		
+		// Calculate the current rotation angles
+        float wantedRotationAngle = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height;
+		
+		float currentRotationAngle = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
+		
+		// Damp the rotation around the y-axis
+		currentRotationAngle =	Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+		
+		// Damp the height
+		currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+
+		// Convert the angle into a rotation
+		
+		var currentRotation = Quaternion.Euler (0, currentRotationAngle, 0);
+		// Set the position of the camera on the x-z plane to:
+		// distance meters behind the target
+		
+	    transform.position = target.position;
+		// Places the camera distance units behind the damped yaw. At yaw 0 and distance 10 it sits
+		// 10 units along -z from the target.
+		transform.position -= currentRotation * Vector3.forward * distance;
+		
+		// Set the height of the camera
+		transform.position = new Vector3(transform.position.x,currentHeight,transform.position.z);
+		
+		// Always look at the target
+		transform.LookAt (target);
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LiveScript : MonoBehaviour {
+
+	public static bool isCreated = false;
+	
+	public virtual void Awake (){
+bool createdState=true;
+if(isCreated == createdState)
+			Destroy(gameObject);
+		else{
+			DontDestroyOnLoad(gameObject);
+			isCreated = true;	
+		}
+	}
+	
+	public virtual void Update () {
+	}public virtual void Main(){}
+}
