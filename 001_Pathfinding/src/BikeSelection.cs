@@ -152,7 +152,7 @@ public class BikeSelection : MonoBehaviour
         if (PlayerPrefs.GetInt("BikeStatus_" + (count + 1)) != 0)
         {
             nextLevelLoading.gameObject.SetActive(true);
-            if (GameManager.gameType == GameManager.GameType.Normal)
+            if (GameManager.gameType == GameManager.GameType.racing)
             {
                 Application.LoadLevel("level" + ScrollLevel.selectedLevel);
             }

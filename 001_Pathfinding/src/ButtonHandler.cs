@@ -92,6 +92,7 @@ public class ButtonHandler : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		ActiveLoadingImage(true);
+		GamePlayUIManager.OnLoadedFirstScene();
 		StartCoroutine(loadTargetScene(LoadScene.firstScene));
 	}
 
@@ -118,6 +119,7 @@ public class ButtonHandler : MonoBehaviour
 	public void loadNextLevel()
 	{
 		ScrollLevel.isComingFromAreaScene = true;
+		GamePlayUIManager.OnLoadedNextLevel();
 		StartCoroutine(loadTargetScene(LoadScene.nextLevel));
 	}
 

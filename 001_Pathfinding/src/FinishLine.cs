@@ -20,7 +20,7 @@ public class FinishLine : MonoBehaviour {
 	{
 
 		if (Other.CompareTag ("Bike")) {
-
+			GamePlayUIManager.instance.ShowGameWinALert (name != "OpponentWin");
 		}
 
 	}

@@ -164,9 +164,10 @@ public class GamePlayUIManager : MonoBehaviour {
 	}
 
 	void OnAdRewarded(){
-		if (IxroRo.rewardVideoStatus == IxroRo.RewardVideoStatus.close) {
+		if (JCBridge.rewardVideoStatus == JCBridge.RewardVideoStatus.Rewarded) {
 			if (rewardType == RewardType.continueGame) {
 				Debug.Log ("continue... ");
+				chanceCount++;
 				restartFromCheckPoint ();
 			}else if (rewardType == RewardType.skipLevel) {
 				PlayerPrefs.SetInt ("level" + (selectedLevel + 1), 0);
@@ -175,7 +176,7 @@ public class GamePlayUIManager : MonoBehaviour {
 			}
 			rewardType = RewardType.none;
 		}
-		IxroRo.rewardVideoStatus = IxroRo.RewardVideoStatus.defaultStatus;
+		JCBridge.rewardVideoStatus = JCBridge.RewardVideoStatus.None;
 	}
 
 	void OnDestroy(){
@@ -257,7 +258,7 @@ public class GamePlayUIManager : MonoBehaviour {
 			yield return new WaitForSeconds(0.1f);
 			BikeController.instance.body.isKinematic = true;
 			if (!isEndless) {
-				IxroRo.LaunchAdInterstitial();
+				JCBridge.LaunchAdInterstitial();
 			}
 			DELAY_TIME_FOR_AD = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
 			yield return new WaitForSeconds (DELAY_TIME_FOR_AD);
@@ -297,13 +298,14 @@ public class GamePlayUIManager : MonoBehaviour {
 			for(int i=0;i< alertNonInteractableButtons.Length;i++){
 				alertNonInteractableButtons[i].interactable = false;
 			}
+			OnLevelCompleted ();
 			StartCoroutine(ShowGameWinALertDelay(isPlrWin));
 		}
 	}
 
 	IEnumerator ShowGameWinALertDelay(bool isPlrWin){
 
-		string levelType = GameManager.gameType == GameManager.GameType.SinglePlayer ? "level":"MP_Level_";
+		string levelType = GameManager.gameType == GameManager.GameType.racing ? "level":"MP_Level_";
 		int nextLevelStats =0;
 		string str = string.Empty;
 		int gotstars = 0;
@@ -323,7 +325,7 @@ public class GamePlayUIManager : MonoBehaviour {
 
 			int prevStars = PlayerPrefs.GetInt(levelType + ScrollLevel.selectedLevel);
 
-			if(GameManager.gameType == GameManager.GameType.SinglePlayer){
+			if(GameManager.gameType == GameManager.GameType.racing){
 				gotstars = score> MIN_SCORE_PER_LEVEL[selectedLevel-1] ? 
 				score> MIN_SCORE_PER_LEVEL[selectedLevel-1]+STAR_CONSTANT_VAL ? 
 				score> MIN_SCORE_PER_LEVEL[selectedLevel-1]+STAR_CONSTANT_VAL*2 ? 3:2:1:0;
@@ -360,7 +362,7 @@ public class GamePlayUIManager : MonoBehaviour {
 		yield return new WaitForSeconds(2.0f);
 
 		//Call ads to out interstitial
-		IxroRo.LaunchAdInterstitial();
+		JCBridge.LaunchAdInterstitial();
 
 		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, Application.loadedLevelName);
 
@@ -506,16 +508,16 @@ public class GamePlayUIManager : MonoBehaviour {
 
 	public void WatchVideoToContinue(){
 		rewardType = RewardType.continueGame;
-		IxroRo.LaunchRewardVideoAd();
+		JCBridge.LaunchRewardVideoAd();
 	}
 
 	public void WatchVideoToSkipLevel(){
 		rewardType = RewardType.skipLevel;
-		IxroRo.LaunchRewardVideoAd();
+		JCBridge.LaunchRewardVideoAd();
 	}
 
 	public void GameOverEndless(){
-		IxroRo.LaunchAdInterstitial();
+		JCBridge.LaunchAdInterstitial();
 		StartCoroutine (LaunchGameOver ());
 	}
 

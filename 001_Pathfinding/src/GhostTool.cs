@@ -229,14 +229,15 @@ public class GhostTool : MonoBehaviour
                 if (_target.name == RecordingManager.instance.playerFileName)
                 {
 					Camera.main.GetComponent<SmoothFollow> ().target = _target.replayCollection [countSpheres - 1].ghostObject.transform;
+					TrackTarget.instance.SetPlayer (_target.replayCollection [countSpheres - 1].ghostObject.transform, true);
+					ReplayManager.instance.playerVehicles[0].SetTarget (_target.replayCollection [countSpheres - 1].ghostObject.transform);
                 }
                 if (_target.name != RecordingManager.instance.playerFileName)
                 {
 					TrackTarget.instance.SetOpponent (_target.replayCollection [countSpheres - 1].ghostObject.transform, true);
-                    // actualOpponentNum counts from 1, so it must be at least 1 to index
-                    // opponentVehicles.
-                    ReplayManager.instance.opponentVehicles[RecordingManager.actualOpponentNum - 1].gameObject.SetActive(true);
-					ReplayManager.instance.opponentVehicles[RecordingManager.actualOpponentNum - 1].SetTarget (_target.replayCollection [countSpheres - 1].ghostObject.transform);
+                    // ReplayManager spawns the one opponent vehicle into slot 0.
+                    ReplayManager.instance.opponentVehicles[0].gameObject.SetActive(true);
+					ReplayManager.instance.opponentVehicles[0].SetTarget (_target.replayCollection [countSpheres - 1].ghostObject.transform);
 					// While the opponent is recorded, the camera follows the opponent ghost
 					// instead of the player's.
 					if (RecordingManager.instance.isOpponentRecording) 

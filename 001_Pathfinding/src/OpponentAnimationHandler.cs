@@ -6,6 +6,7 @@ public class OpponentAnimationHandler : AnimationHandler {
 
     void Start() {
 
+        GamePlayUIManager.OnDeactiveHelpScreen += OnDeactiveHelpScreen;
         if (GamePlayUIManager.selectedLevel == 1)
         {
             anim["RIDING"].speed = 0f;
@@ -44,5 +45,10 @@ public class OpponentAnimationHandler : AnimationHandler {
     {
         if(RecordingManager.prevOpponentNum != characterNumber)
             Destroy(this.transform.root.gameObject);
+    }
+
+    void OnDestroy()
+    {
+        GamePlayUIManager.OnDeactiveHelpScreen -= OnDeactiveHelpScreen;
     }
 }

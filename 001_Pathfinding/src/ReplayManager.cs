@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Spawns the opponent ghost vehicle chosen by level number.
+/// Spawns the opponent ghost vehicle chosen by level number, and the player's replay vehicle.
 /// </summary>
 public class ReplayManager : MonoBehaviour
 {
@@ -42,6 +42,11 @@ public class ReplayManager : MonoBehaviour
 		opponentVehicles[0] = vehicle_1.GetComponent<OpponentVehicle>();
 		// characterNum is 1-based.
 		opponentVehicles[0].characterNum = caclLevelNum+1;
+
+		// The player's replay vehicle is the bike picked in BikeSelection.
+		playerVehicles = new PlayerVehicle[_playersVehiclesPrefab.Length];
+		Transform vehicle_2 = (Transform) Instantiate(_playersVehiclesPrefab[BikeSelection.selectedItem], new Vector3(0, 0, 0), _playersVehiclesPrefab[BikeSelection.selectedItem].localRotation);
+		playerVehicles[0] = vehicle_2.GetComponent<PlayerVehicle>();
 	}
 
 	private void Start()

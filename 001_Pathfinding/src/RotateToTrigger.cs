@@ -22,9 +22,9 @@ public class RotateToTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 
 
-		float valueX = droppingCube.position.x;
-		float valueY = droppingCube.position.y;
-		float valueZ = droppingCube.position.z;
+		float valueX = droppingCube.eulerAngles.x;
+		float valueY = droppingCube.eulerAngles.y;
+		float valueZ = droppingCube.eulerAngles.z;
 
 		if(xRange != -999){
 			valueX = xRange;

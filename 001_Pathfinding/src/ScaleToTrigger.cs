@@ -22,9 +22,9 @@ public class ScaleToTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 
 
-		float valueX = droppingCube.position.x;
-		float valueY = droppingCube.position.y;
-		float valueZ = droppingCube.position.z;
+		float valueX = droppingCube.localScale.x;
+		float valueY = droppingCube.localScale.y;
+		float valueZ = droppingCube.localScale.z;
 
 		if(xRange != -999){
 			valueX = xRange;

@@ -97,7 +97,7 @@ public class ScrollLevel : MonoBehaviour {
 			PlayerPrefs.SetInt ("MP_Level_1", 0);
 			PlayerPrefs.SetInt ("flag11", 1);
 		}
-		if (GameManager.gameType == GameManager.GameType.Arcade) {
+		if (GameManager.gameType == GameManager.GameType.racing) {
 			valOfLevelsSet		= new int[3];
 			valOfLevelsSet[0]	= 0;
 			valOfLevelsSet[1]	= -1024;
@@ -221,7 +221,7 @@ public class ScrollLevel : MonoBehaviour {
 							arrageLevelSet(valOfLevelsSet[0]);
 						} if(offset > 0.5f && offset < 1.5f) {
 							arrageLevelSet(valOfLevelsSet[1]);
-						} if(GameManager.gameType == GameManager.GameType.Arcade && offset >= 1.5f) {
+						} if(GameManager.gameType == GameManager.GameType.racing && offset >= 1.5f) {
 							arrageLevelSet(valOfLevelsSet[2]);
 						}
 					}
@@ -245,7 +245,7 @@ public class ScrollLevel : MonoBehaviour {
 						arrageLevelSet(valOfLevelsSet[0]);
 					} if(offset > 0.5f && offset < 1.5f) {
 						arrageLevelSet(valOfLevelsSet[1]);
-					} if(GameManager.gameType == GameManager.GameType.Arcade && offset >= 1.5f) {
+					} if(GameManager.gameType == GameManager.GameType.racing && offset >= 1.5f) {
 						arrageLevelSet(valOfLevelsSet[2]);
 					}
 					print(offset);
@@ -378,7 +378,7 @@ public class ScrollLevel : MonoBehaviour {
 			leftButton.gameObject.SetActive(true);
 		}
 
-		if (GameManager.gameType == GameManager.GameType.Arcade) {
+		if (GameManager.gameType == GameManager.GameType.racing) {
 			if (rectTransform.localPosition.x >= valOfLevelsSet [1]) {
 				rightButton.gameObject.SetActive(true);
 			}
@@ -429,7 +429,7 @@ public class ScrollLevel : MonoBehaviour {
 	IEnumerator CheckLevelStatus(int levelNum) {
 
 		yield return new WaitForSeconds (0.001f);
-		int selectedLvlStatus = (GameManager.gameType == GameManager.GameType.Arcade) ? PlayerPrefs.GetInt ("level" + levelNum) : PlayerPrefs.GetInt ("MP_Level_" + levelNum);
+		int selectedLvlStatus = (GameManager.gameType == GameManager.GameType.racing) ? PlayerPrefs.GetInt ("level" + levelNum) : PlayerPrefs.GetInt ("MP_Level_" + levelNum);
 		if (isSetArranged) {
 		
 			if (selectedLvlStatus >= 0) {

@@ -14,7 +14,7 @@ public class SmoothFollow : MonoBehaviour {
     {
         if (GetComponent<Camera>() != null)
         {
-            GetComponent<Camera>().fieldOfView = 35f;
+            GetComponent<Camera>().fieldOfView = cameraFildOfView;
         }
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CnControls;
 
 public class SoundManger : MonoBehaviour {
 
