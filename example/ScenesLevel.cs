@@ -301,7 +301,7 @@ namespace Example
 			replays._playersVehiclesPrefab = riders;
 		}
 
-		static Ghostable Ghost(string name, string id, Transform parent)
+		public static Ghostable Ghost(string name, string id, Transform parent)
 		{
 			GameObject go = B.Obj(name, parent);
 			Ghostable ghost = go.AddComponent<Ghostable>();

@@ -66,8 +66,8 @@ public static class Game
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
 				if (f.IsLiteral || f.IsInitOnly) continue;
-				if (first) firstValues[f] = f.GetValue(null);
-				else if (firstValues.ContainsKey(f)) f.SetValue(null, Copy(firstValues[f]));
+				if (first) firstValues[f] = Copy(f.GetValue(null));
+				if (firstValues.ContainsKey(f)) f.SetValue(null, Copy(firstValues[f]));
 			}
 		}
 		UM_InAppPurchaseManager.Client = new UM_InAppClient();
