@@ -49,12 +49,11 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1f;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
-		/// <summary>A force over one physics step: the velocity changes by force / mass * fixedDeltaTime.</summary>
-		public void AddForce(Vector3 force) { velocity = velocity + force * (Time.fixedDeltaTime / mass); }
+		/// <summary>A force over one physics step on a body of mass 1: the velocity changes by force * fixedDeltaTime.</summary>
+		public void AddForce(Vector3 force) { velocity = velocity + force * Time.fixedDeltaTime; }
 	}
 
 	public class Light : Behaviour { }

@@ -65,7 +65,6 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
-		public static bool GetMouseButton(int button) { return held[button]; }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 
