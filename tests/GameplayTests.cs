@@ -159,6 +159,18 @@ public class GameplayTests
 		Game.NoErrors();
 	}
 
+	[Fact]
+	public void ACrashMidwayStopsTheObstaclesAtTheirStart()
+	{
+		Load("level3");
+		Transform move = Game.Named("MoveCube").transform, rotate = Game.Named("RotateCube").transform, scale = Game.Named("ScaleCube").transform;
+		Game.Run("touch MoveTrigger", "touch RotateTrigger", "touch ScaleTrigger", "wait 0.5", "touch World", "wait 1");
+		Assert.Equal(6f, move.position.y, 2);
+		Assert.Equal(0f, rotate.eulerAngles.z, 1);
+		Assert.Equal(1f, scale.localScale.y, 2);
+		Game.NoErrors();
+	}
+
 	[Theory]
 	[InlineData(false, -1)]
 	[InlineData(true, 0)]
@@ -219,6 +231,22 @@ public class GameplayTests
 		Game.NoErrors();
 	}
 
+	[Fact]
+	public void ALevelLoadedByNameSavesAndLeadsOnFromItsOwnNumber()
+	{
+		Game.Start();
+		Application.LoadLevel("level3");
+		Game.Run("frames 1", "wait 0.5");
+		GamePlayUIManager.score = 11;
+		Game.Run("touch FinishLine", "wait 3");
+		Assert.Equal(0, PlayerPrefs.GetInt("level4"));
+		Assert.Equal(3, PlayerPrefs.GetInt("level3"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("level2"));
+		Game.Run("click NextLevel", "wait 0.5");
+		Assert.Equal(4, ScrollLevel.selectedLevel);
+		Game.NoErrors();
+	}
+
 	[Theory]
 	[InlineData("level3", 0, 5, 0, 1)]
 	[InlineData("level3", 0, 10, 3, 3)]
@@ -267,6 +295,18 @@ public class GameplayTests
 		Assert.Equal("level3", Application.loadedLevelName);
 		Game.Run("click Pause", "click Menu", "wait 0.5");
 		Assert.Equal("FirstScene", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ASceneAskedForWhilePausedStillLoads()
+	{
+		Load("level3");
+		Game.Run("click Pause");
+		ButtonHandler.instance.loadUpgradeScene();
+		Game.Run("wait 0.5");
+		Assert.Equal("BikeSelection", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
 		Game.NoErrors();
 	}

@@ -204,9 +204,9 @@ public class ButtonHandler : MonoBehaviour
         {
 			yield break;
         }
-		audio.PlayOneShot(buttonSound);
+		playButtonSound();
 		ActiveLoadingImage(true);
-		yield return new WaitForSeconds(buttonSound.length*0.75f);
+		yield return new WaitForSecondsRealtime(buttonSound.length*0.75f);
 		switch (scn)
         {
 			
@@ -217,7 +217,7 @@ public class ButtonHandler : MonoBehaviour
 				break;
 			case LoadScene.nextLevel:
 				Time.timeScale = 1;
-				ScrollLevel.selectedLevel = ScrollLevel.selectedLevel + 1;
+				ScrollLevel.selectedLevel = GamePlayUIManager.selectedLevel + 1;
                 if (ScrollLevel.selectedLevel > MAX_LEVEL)
                 {
 					ScrollLevel.selectedLevel = MAX_LEVEL;
@@ -238,6 +238,10 @@ public class ButtonHandler : MonoBehaviour
 				{
 					ActiveLoadingImage(true);
 					Application.LoadLevel("HelpScene");
+				}
+				else
+				{
+					ActiveLoadingImage(false);
 				}
 				break;
 			case LoadScene.upgradeScene:

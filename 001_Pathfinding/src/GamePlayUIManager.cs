@@ -260,8 +260,8 @@ public class GamePlayUIManager : MonoBehaviour {
 			if (!isEndless) {
 				JCBridge.LaunchAdInterstitial();
 			}
-			DELAY_TIME_FOR_AD = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
-			yield return new WaitForSeconds (DELAY_TIME_FOR_AD);
+			float delayForAd = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
+			yield return new WaitForSeconds (delayForAd);
 
 			blackBg.gameObject.SetActive (true);
 			if (!isEndless) {
@@ -311,9 +311,9 @@ public class GamePlayUIManager : MonoBehaviour {
 		int gotstars = 0;
 		if(isPlrWin)
 		{
-			nextLevelStats = PlayerPrefs.GetInt(levelType + (ScrollLevel.selectedLevel+1));
+			nextLevelStats = PlayerPrefs.GetInt(levelType + (selectedLevel+1));
 			if(nextLevelStats < 0){
-				PlayerPrefs.SetInt(levelType + (ScrollLevel.selectedLevel+1),0);
+				PlayerPrefs.SetInt(levelType + (selectedLevel+1),0);
 			}
 
 			Instantiate(BikeController.instance.winEffect, BikeController.instance.body.transform.position, Quaternion.identity);
@@ -323,7 +323,7 @@ public class GamePlayUIManager : MonoBehaviour {
 			nextLevelButton.gameObject.SetActive(true);
 			str = "You Won !";
 
-			int prevStars = PlayerPrefs.GetInt(levelType + ScrollLevel.selectedLevel);
+			int prevStars = PlayerPrefs.GetInt(levelType + selectedLevel);
 
 			if(GameManager.gameType == GameManager.GameType.racing){
 				gotstars = score> MIN_SCORE_PER_LEVEL[selectedLevel-1] ? 
@@ -337,7 +337,7 @@ public class GamePlayUIManager : MonoBehaviour {
 			print("gotstars "+gotstars);
 			if(gotstars >= prevStars)
 			{
-				PlayerPrefs.SetInt(levelType + ScrollLevel.selectedLevel,gotstars);
+				PlayerPrefs.SetInt(levelType + selectedLevel,gotstars);
 			}
 
 
@@ -366,8 +366,8 @@ public class GamePlayUIManager : MonoBehaviour {
 
 		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, Application.loadedLevelName);
 
-		DELAY_TIME_FOR_AD = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
-		yield return new WaitForSeconds (DELAY_TIME_FOR_AD);
+		float delayForAd = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
+		yield return new WaitForSeconds (delayForAd);
 
 		SoundManger.instance.PauseEngineSound();
 
@@ -522,8 +522,8 @@ public class GamePlayUIManager : MonoBehaviour {
 	}
 
 	IEnumerator LaunchGameOver(){
-		DELAY_TIME_FOR_AD = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
-		yield return new WaitForSeconds (DELAY_TIME_FOR_AD);
+		float delayForAd = GoogleMobileAd.IsInterstitialReady ? DELAY_TIME_FOR_AD : 0;
+		yield return new WaitForSeconds (delayForAd);
 		endlessCrash.gameObject.SetActive (false);
 		endlessGameOver.gameObject.SetActive (true);
 	}

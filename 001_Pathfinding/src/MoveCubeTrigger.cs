@@ -70,6 +70,7 @@ public class MoveCubeTrigger : MonoBehaviour {
 	}
 
 	void resetOnCrash(){
+		iTween.Stop(droppingCube.gameObject);
 		droppingCube.position = oldPosition;
 		didMoved = false;
 	}

@@ -53,6 +53,7 @@ public class RotateToTrigger : MonoBehaviour {
 	}
 
 	void resetOnCrash(){
+		iTween.Stop(droppingCube.gameObject);
 		droppingCube.rotation = oldPosition;
 		didMoved = false;
 	}

@@ -53,6 +53,7 @@ public class ScaleToTrigger : MonoBehaviour {
 	}
 
 	void resetOnCrash(){
+		iTween.Stop(droppingCube.gameObject);
 		droppingCube.localScale = oldPosition;
 		didMoved = false;
 	}

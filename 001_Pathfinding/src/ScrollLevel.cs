@@ -154,7 +154,7 @@ public class ScrollLevel : MonoBehaviour {
 		// Cancels any running hide tween before the alert jumps off-screen left and slides back to
 		// its saved position.
 		iTween.Stop (alert.gameObject);
-		alert.localPosition = new Vector3 (-Screen.width, alert.localPosition.y, alert.position.z);
+		alert.localPosition = new Vector3 (-Screen.width, alert.localPosition.y, alert.localPosition.z);
 		alert.gameObject.SetActive (true);
 		iTween.MoveTo (alert.gameObject, iTween.Hash ("position", alertActualPos, "time", 1, "easetype", iTween.EaseType.easeOutBack, "islocal", true));
 	

@@ -31,6 +31,7 @@ namespace UnityEngine
 			public string name;
 			public int frame;
 			public float until;
+			public float untilReal;
 			public bool done;
 		}
 
@@ -243,6 +244,8 @@ namespace UnityEngine
 			WaitForSeconds wait = r.body.Current as WaitForSeconds;
 			r.frame = Time.frameCount + 1;
 			r.until = wait != null ? Time.time + wait.seconds : float.MinValue;
+			WaitForSecondsRealtime real = r.body.Current as WaitForSecondsRealtime;
+			r.untilReal = real != null ? Time.realtimeSinceStartup + real.seconds : float.MinValue;
 			return true;
 		}
 
@@ -252,7 +255,7 @@ namespace UnityEngine
 			{
 				if (r.done) continue;
 				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { r.done = true; continue; }
-				if (Time.frameCount < r.frame || Time.time < r.until) continue;
+				if (Time.frameCount < r.frame || Time.time < r.until || Time.realtimeSinceStartup < r.untilReal) continue;
 				if (!Step(r)) r.done = true;
 			}
 			routines.RemoveAll(r => r.done);

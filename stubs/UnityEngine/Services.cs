@@ -19,11 +19,13 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; }
 		public static float timeScale { get; set; }
 		public static int frameCount { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 
 		internal static void Reset()
 		{
 			frameTime = fixedTime = frameDelta = 0f;
+			realtimeSinceStartup = 0f;
 			frameCount = 0;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
@@ -32,6 +34,7 @@ namespace UnityEngine
 		internal static void Advance(float dt)
 		{
 			frameDelta = dt * timeScale;
+			realtimeSinceStartup += dt;
 			frameTime += frameDelta;
 			frameCount++;
 		}
@@ -161,6 +164,13 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	/// <summary>A wait in unscaled seconds, so it ends while the game is paused.</summary>
+	public sealed class WaitForSecondsRealtime : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
 	}
 
 	public sealed class Coroutine : YieldInstruction { }
