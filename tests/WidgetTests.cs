@@ -124,13 +124,22 @@ public class WidgetTests
 		Engine.Seconds(.2f);
 		Near(Vector3.one, zoomOut.transform.localScale);
 		Near(Vector3.one, zoomIn.transform.localScale);
+		zoomOut.OnPointerDown(null);
+		Engine.Seconds(.2f);
+		zoomOut.OnPointerUp(null);
+		Engine.Frame();
+		zoomOut.gameObject.SetActive(false);
+		zoomOut.gameObject.SetActive(true);
+		Engine.Seconds(.2f);
+		zoomOut.OnPointerDown(null);
+		Engine.Seconds(.2f);
+		Assert.Equal(.9f, zoomOut.transform.localScale.x, 3);
 	}
 
 	// Reference 2048x768 on the 1024x768 screen: a child above the centre and one below right.
-	// MatchHeight shifts every child by both edge offsets, as its code says.
 	[Theory]
 	[InlineData(UiScaleMode.MatchWidth, 0f, 325f, 200f, -325f, .5f, .5f)]
-	[InlineData(UiScaleMode.MatchHeight, -200f, 300f, 200f, -300f, 1f, 1f)]
+	[InlineData(UiScaleMode.MatchHeight, 0f, 300f, 175f, -300f, 1f, 1f)]
 	[InlineData(UiScaleMode.Stretch, 0f, 300f, 200f, -300f, .5f, 1f)]
 	public void CanvasScalerFitsChildrenToTheScreenByMode(UiScaleMode mode, float topX, float topY, float rightX, float rightY, float scaleX, float scaleY)
 	{
@@ -330,7 +339,7 @@ public class WidgetTests
 		PlayerAnimationHandler player = null;
 		ReplayPlayerAnimationHandler replay = null;
 		OpponentAnimationHandler opponent = null;
-		AnimationHandling handling = null;
+		AnimationHandling handling = null, plain = null;
 		AnimationTesting testing = null;
 		Buldozer dozer = null;
 		Scene(() =>
@@ -342,6 +351,8 @@ public class WidgetTests
 			opponent = Rider<OpponentAnimationHandler>("Opponent");
 			foreach (AnimationHandler h in new AnimationHandler[] { player, replay, opponent }) h.leftRightAnimation = true;
 			handling = Rider<AnimationHandling>("Handling");
+			handling.leftRightAnimation = true;
+			plain = Rider<AnimationHandling>("Plain", "RIDING");
 			testing = Rider<AnimationTesting>("Testing", "RIDING", "LEFT", "RIGHT", "Take 001");
 			dozer = Rider<Buldozer>("Dozer", "Buldozer");
 		});
@@ -368,6 +379,8 @@ public class WidgetTests
 		Assert.Equal(0f, State(opponent, "RIDING").speed);
 		Assert.Equal("RIDING", handling.GetComponent<Animation>().playing);
 		Assert.Equal(new[] { .5f, 1.5f, -1.5f, 10f }, new[] { State(handling, "RIDING").speed, State(handling, "LEFT").normalizedTime, State(handling, "RIGHT").normalizedTime, State(handling, "LEFT").layer });
+		Assert.Equal("RIDING", plain.GetComponent<Animation>().playing);
+		Assert.False(plain.leftRightAnimation);
 		Assert.Equal("RIDING", testing.GetComponent<Animation>().playing);
 		Assert.False(State(testing, "Take 001").enabled);
 		Assert.Equal(new[] { .3f, -.3f, 1f, 10f }, new[] { State(testing, "LEFT").normalizedTime, State(testing, "RIGHT").normalizedTime, State(testing, "RIGHT").weight, State(testing, "RIGHT").layer }.Select(v => (float)Math.Round(v, 4)));
@@ -415,9 +428,11 @@ public class WidgetTests
 		Engine.Seconds(.5f);
 		Assert.Equal(1f + (float)Math.Sin(Time.fixedTime * Math.PI) * .5f, floater.position.y, 3);
 		Assert.True(floater.position.y < .6f);
-		float z = tyre.eulerAngles.z;
+		float z = tyre.eulerAngles.z, spin = floater.eulerAngles.y;
 		Engine.Frame();
 		Assert.Equal(3f, (tyre.eulerAngles.z - z + 360f) % 360f, 2);
+		Assert.Equal(15f * Time.deltaTime, (floater.eulerAngles.y - spin + 360f) % 360f, 2);
+		Near(Vector3.up, floater.rotation * Vector3.up);
 		foreach (string map in new[] { "_MainTex", "_BumpMap" })
 		{
 			Assert.Equal(Time.fixedTime * .005f, water.material.GetTextureOffset(map).y, 5);
@@ -461,6 +476,29 @@ public class WidgetTests
 		ramp.Stop("RampDown");
 		Game.Run("touch RampTrigger Bike");
 		Assert.False(ramp.isPlaying);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void RotateAndScaleTriggersKeepTheAxesTheyLeaveUnset()
+	{
+		Transform rotated = null, scaled = null;
+		Scene(() =>
+		{
+			B.Collider(B.Obj("Bike"), false);
+			rotated = B.Obj("RotateCube", null, 43f, 2f).transform;
+			rotated.eulerAngles = new Vector3(0f, 30f, 0f);
+			RotateToTrigger rotate = B.Add<RotateToTrigger>(B.Collider(B.Obj("RotateTrigger"), true).gameObject);
+			rotate.droppingCube = rotated;
+			rotate.zRange = 90f;
+			scaled = B.Obj("ScaleCube", null, 48f, 2f).transform;
+			ScaleToTrigger scale = B.Add<ScaleToTrigger>(B.Collider(B.Obj("ScaleTrigger"), true).gameObject);
+			scale.droppingCube = scaled;
+			scale.yRange = 3f;
+		});
+		Game.Run("touch RotateTrigger Bike", "touch ScaleTrigger Bike", "wait 1.1");
+		Near(new Vector3(0f, 30f, 90f), rotated.eulerAngles);
+		Near(new Vector3(1f, 3f, 1f), scaled.localScale);
 		Game.NoErrors();
 	}
 

@@ -70,8 +70,6 @@ public class AnimationHandling : MonoBehaviour {
 		anim["RIDING"].speed = initialAnimSpeed;
 		anim["RIDING"].wrapMode = WrapMode.Loop;
 		anim.Play("RIDING");
-		// After the first setup, later OnEnable calls always configure the lean states.
-		leftRightAnimation = true;
 	}
 
 	void FixedUpdate () {
@@ -89,8 +87,10 @@ public class AnimationHandling : MonoBehaviour {
 
 		// The lean is posed by time rather than played. Positive steer advances LEFT and negative
 		// steer advances RIGHT.
-		leanLeft.normalizedTime = inputSteer;
-		leanRight.normalizedTime = -inputSteer;
+		if (leftRightAnimation) {
+			leanLeft.normalizedTime = inputSteer;
+			leanRight.normalizedTime = -inputSteer;
+		}
 
 	}
 }

@@ -18,16 +18,16 @@ public class ButtonEffect : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,
 	}
 	void Awake()
 	{
+		// actualScale is recorded only here, before any tween, so it is the button's rest scale.
+		actualScale = this.GetComponent<RectTransform>().localScale;
 	}
 
 	void OnDisable()
 	{
-		// actualScale is recorded only here, so it is whatever scale the button has when disabled.
-		actualScale = this.GetComponent<RectTransform>().localScale;
 	}
 	// Use this for initialization
 	void Start () {
-		// Before any disable actualScale is zero, so fall back to unit scale. Only x is checked.
+		// A button that starts at zero scale falls back to unit scale. Only x is checked.
 		if (actualScale.x == 0) {
 			actualScale = new Vector3 (1, 1, 1);
 		}

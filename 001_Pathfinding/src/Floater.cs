@@ -17,8 +17,8 @@ public class Floater : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Spin object around the world axes
-        transform.Rotate(new Vector3(1f, Time.deltaTime * degreesPerSecond, 1f), Space.World);
+        // Spin object around the world y axis
+        transform.Rotate(new Vector3(0f, Time.deltaTime * degreesPerSecond, 0f), Space.World);
         temPos = posOffset;
         // With frequency 1 the object bobs once every 2 seconds, its y ranging from posOffset.y -
         // amplitude to posOffset.y + amplitude.

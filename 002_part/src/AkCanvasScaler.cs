@@ -118,14 +118,18 @@ child.anchoredPosition = bottomPosition;
 				}
 
 			}else if(shiftMode==UiScaleMode.MatchHeight){
+				if(child.anchoredPosition.x>0){
 				var topX=child.anchoredPosition.x+topVar;
 Vector2 topPosition;topPosition= child.anchoredPosition ;
 topPosition.x=topX;
 child.anchoredPosition = topPosition;
+				}
+				if(child.anchoredPosition.x<0){
 				var bottomX=child.anchoredPosition.x+bottomVar;
 Vector2 bottomPosition;bottomPosition= child.anchoredPosition ;
 bottomPosition.x=bottomX;
 child.anchoredPosition = bottomPosition;
+				}
 
 			}
 }
