@@ -15,7 +15,7 @@ public class MusicPlayingScript : MonoBehaviour {
 		public virtual void Awake (){
 bool createdState=true;
 			targetMusicFlag = "menu";
-			instance = this;
+			if(isCreated != createdState) instance = this;
 			
 			DontDestroyOnLoad(transform.gameObject);
 			
