@@ -138,6 +138,7 @@ public class GameplayTests
 		Assert.Equal(1f, move.position.y, 2);
 		Assert.Equal(90f, rotate.eulerAngles.z, 1);
 		Assert.Equal(3f, scale.localScale.y, 2);
+		Assert.True(rotate.eulerAngles.x == 0f && rotate.eulerAngles.y == 0f && scale.localScale.x == 1f && scale.localScale.z == 1f);
 		Assert.False(barrel.activeSelf);
 		Game.Run("touch World", "click Pause");
 		Assert.Equal(1, SoundManger.instance.crackSound.playCount);

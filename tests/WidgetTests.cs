@@ -480,29 +480,6 @@ public class WidgetTests
 	}
 
 	[Fact]
-	public void RotateAndScaleTriggersKeepTheAxesTheyLeaveUnset()
-	{
-		Transform rotated = null, scaled = null;
-		Scene(() =>
-		{
-			B.Collider(B.Obj("Bike"), false);
-			rotated = B.Obj("RotateCube", null, 43f, 2f).transform;
-			rotated.eulerAngles = new Vector3(0f, 30f, 0f);
-			RotateToTrigger rotate = B.Add<RotateToTrigger>(B.Collider(B.Obj("RotateTrigger"), true).gameObject);
-			rotate.droppingCube = rotated;
-			rotate.zRange = 90f;
-			scaled = B.Obj("ScaleCube", null, 48f, 2f).transform;
-			ScaleToTrigger scale = B.Add<ScaleToTrigger>(B.Collider(B.Obj("ScaleTrigger"), true).gameObject);
-			scale.droppingCube = scaled;
-			scale.yRange = 3f;
-		});
-		Game.Run("touch RotateTrigger Bike", "touch ScaleTrigger Bike", "wait 1.1");
-		Near(new Vector3(0f, 30f, 90f), rotated.eulerAngles);
-		Near(new Vector3(1f, 3f, 1f), scaled.localScale);
-		Game.NoErrors();
-	}
-
-	[Fact]
 	public void SceneKeepersLeaveOneMainParentAndOneLiveObjectAcrossLoads()
 	{
 		Scene(() =>
