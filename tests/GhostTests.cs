@@ -92,6 +92,8 @@ public class GhostTests
 		tool.receiveReplay("Copy", bytes);
 		Assert.Equal(bytes, File.ReadAllBytes(Folder + "Copy.ghost"));
 		Assert.True(tool.isReplayExisting("Copy"));
+		// A received replay loads by the name it was received under.
+		Assert.Equal("Level_1_1", Replay(tool.loadReplay("Copy")).name);
 		tool.deleteSavedReplay("Copy");
 		Assert.False(File.Exists(Folder + "Copy.ghost"));
 		Assert.False(tool.isReplayExisting("Copy"));

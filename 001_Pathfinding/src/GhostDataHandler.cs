@@ -152,6 +152,11 @@ public class GhostDataHandler : MonoBehaviour
                 filename = Application.persistentDataPath + "/Ak_Replays/ReplaysContainer/AllReplays/" + filename;
             }
         }
+        // SaveGhost, ReceiveReplay and saves in the editor write to the streaming assets folder.
+        if (!File.Exists(filename))
+        {
+            filename = Application.streamingAssetsPath + "/Ak_Replays/ReplaysContainer/AllReplays/" + _name + ".ghost";
+        }
 
 
         print("Exists " + File.Exists(filename));
