@@ -157,6 +157,19 @@ public class GhostTests
 	}
 
 	[Fact]
+	public void ShownOpponentWithoutTestingRacesItsNumberedFile()
+	{
+		Game.Fresh();
+		for (int n = 2; n <= 3; n++) File.Copy(Folder + "Level_2_1.ghost", Folder + "Level_2_" + n + ".ghost");
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "MPEssentials") Game.Find<RecordingManager>().TestingReplay = false; };
+		Application.LoadLevel("MP_Level_2");
+		Game.Run("wait 1");
+		Assert.Equal("Level_2_" + RecordingManager.prevOpponentNum, RecordingManager.instance.opponentFileName);
+		Assert.True(Replay(RecordingManager.instance.opponentUniqId).replay);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void OpponentRacesItsGhostAndBothRunsReplay()
 	{
 		Game.Start();

@@ -156,7 +156,7 @@ public class RecordingManager : MonoBehaviour
         print("prevOpponentNum " + prevOpponentNum);
 		
 		// Start only loads this name when showOpponentReplay is set.
-		if (!isOpponentRecording && !showOpponentReplay) //when only playing
+		if (!isOpponentRecording && !TestingReplay) //when only playing
 			_opponentFileName = _opponentFileName + "_" + selectedLevel + "_" + prevOpponentNum;
 		
 		print("_opponentFileName " + _opponentFileName);
