@@ -228,6 +228,17 @@ public class GhostTests
 	}
 
 	[Fact]
+	public void FirstLevelWithoutItsGhostFileClosesTheHelpScreen()
+	{
+		Game.Fresh();
+		File.Delete(Folder + "Level_1_1.ghost");
+		Application.LoadLevel("MP_Level_1");
+		Game.Run("wait 1", "click HelpOk", "wait 1");
+		Assert.Null(RecordingManager.instance.opponentUniqId);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void DeathPausesCheckpointResumesRestartAndLeavingStopTheGhost()
 	{
 		GhostTool tool = Level("MP_Level_2");

@@ -351,7 +351,7 @@ public class RecordingManager : MonoBehaviour
 
 		print(GhostTool.instance.isReplaying(_id));
 		GhostReplayContainer _replay = GhostReplayHandler.recordedObjects.Where(p => p.uniqueID == _id).FirstOrDefault();
-		if(!_replay.replay)
+		if(_replay != null && !_replay.replay)
 		{
 		GhostTool.instance.resumeReplaying(_id);
 		}
