@@ -84,6 +84,30 @@ public class GhostTests
 	}
 
 	[Fact]
+	public void ReplayWithAnUnrenderedObjectBeforeASkinnedOneLoadsItsBones()
+	{
+		GhostTool tool = Level("MP_Level_1", RuntimePlatform.Android);
+		Ghostable data = Build.Obj("Data").AddComponent<Ghostable>(), probe = Scenes.Ghost("Probe", "probe", null), bone = Scenes.Ghost("Bone", "bone", probe.transform);
+		data.id = "carrier";
+		data.materialsPath = new string[0];
+		bone.isBone = probe.isSkinned = true;
+		probe.bones = new[] { bone };
+		probe.boneCount = 1;
+		probe.skinnedMeshRender = probe.gameObject.AddComponent<SkinnedMeshRenderer>();
+		probe.skinnedMeshRender.bones = new[] { bone.transform };
+		Engine.Frame();
+		tool.startRecording(new[] { data, probe }, "probe");
+		Engine.Frames(30);
+		tool.stopRecording("probe");
+		tool.saveRecordingFromCache("probe", false, "probe");
+		Engine.Frames(5);
+
+		GhostReplayContainer replay = Replay(tool.loadReplay("probe"));
+		Assert.Equal(replay.replayCollection[0].ghostObject.transform.GetChild(0).gameObject, replay.replayCollection[1].ghostObject);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void ReplayFolderCopiesDeletesAndRefusesNamesOutsideIt()
 	{
 		GhostTool tool = Level("MP_Level_2");

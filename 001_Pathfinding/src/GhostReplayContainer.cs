@@ -54,11 +54,11 @@ public class GhostReplayContainer
             if (_copy.replayCollection[i].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>() != null)
             {
                 replayCollection.Add(new GhostReplayStruct(_copy.replayCollection[i]));
-                var temp = replayCollection[i].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>().bones;
+                var temp = replayCollection[replayCollection.Count - 1].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>().bones;
                 for (int j = i + 1; j <= i + temp.Length; j++)
                 {
                     replayCollection.Add(new GhostReplayStruct(_copy.replayCollection[j]));
-                    replayCollection[j].ghostObject = temp[j - i - 1].gameObject;
+                    replayCollection[replayCollection.Count - 1].ghostObject = temp[j - i - 1].gameObject;
                 }
                 continue;
             }
