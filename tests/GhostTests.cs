@@ -246,6 +246,7 @@ public class GhostTests
 		Assert.Equal(0f, rider.anim["RIDING"].speed);
 		Game.Run("click HelpOk", "wait 4");
 		Assert.True(Replay(id).replay);
+		Assert.Contains("playerFile", GhostRecordHandler.trackedObjects.Select(c => c.name));
 		Assert.True(Ghost(id).position.x > 10f);
 		Assert.Equal(1f, rider.anim["RIDING"].speed);
 		Game.NoErrors();

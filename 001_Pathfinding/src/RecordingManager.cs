@@ -262,6 +262,8 @@ public class RecordingManager : MonoBehaviour
 
 	public void StartRecording(string _name)
 	{
+		// A later start of the same name replaces the earlier recording, as only one is stopped.
+		GhostRecordHandler.trackedObjects.RemoveAll(p => p.name == _name);
 		GhostTool.instance.startRecording(targets, _name);
 
 		Debug.Log(_name + " is STARTED RECORDING " + Time.time);
@@ -394,6 +396,7 @@ public class RecordingManager : MonoBehaviour
 			{
 				print("id -- " + opponentUniqId);
                 ResumeReplaying(opponentUniqId);
+				StartRecording(playerFileName);
 			}
 		}
 		else
