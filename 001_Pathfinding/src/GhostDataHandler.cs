@@ -247,8 +247,10 @@ public class GhostDataHandler : MonoBehaviour
 
             throw;
         }
-
-        ghostFile.Close();
+        finally
+        {
+            ghostFile.Close();
+        }
     }
     public static void SaveGhostNonBlocking(string _name, GhostRecordContainer _struct)
     {
@@ -302,8 +304,11 @@ public class GhostDataHandler : MonoBehaviour
 
             throw;
         }
-        ghostWriter.Close();
-        _file.Close();
+        finally
+        {
+            ghostWriter.Close();
+            _file.Close();
+        }
 
     }
 

@@ -51,6 +51,8 @@ public class GhostSaveHelper : MonoBehaviour
         FileStream _file = File.Create(filename);
 
         BinaryWriter ghostWriter = new BinaryWriter(_file);
+        try
+        {
         ghostWriter.Write(_struct.name);
         ghostWriter.Write(_struct.finishedTime);
         ghostWriter.Write(_struct.recordCollection.Count);
@@ -96,8 +98,12 @@ public class GhostSaveHelper : MonoBehaviour
             j++;
             yield return null;
         }
-        ghostWriter.Close();
-        _file.Close();
+        }
+        finally
+        {
+            ghostWriter.Close();
+            _file.Close();
+        }
         GhostTool.isSaved(_name);
     }
 }

@@ -93,7 +93,7 @@ public class GhostRecordStruct
                     prevGhostTransform.rotation = prevGhostTransform.rotation;
                 }
 
-                if (entry.Value.rotation.x > 0 && entry.Value.rotation.x <= 90 && entry.Value.rotation.z < 90f)
+                if (entry.Value.rotation.x >= 0 && entry.Value.rotation.x <= 90 && entry.Value.rotation.z < 90f)
                 {
                     currentRotationX = entry.Value.rotation.x;
                 }

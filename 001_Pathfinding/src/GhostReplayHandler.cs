@@ -24,7 +24,7 @@ public class GhostReplayHandler : MonoBehaviour
                     {
                         RecordingManager.instance.PlrReplayFinished();
                     }
-                    if (recordedObjects[_pos].replayCollection[i].name == RecordingManager.instance.playerFileName)
+                    else if (recordedObjects[_pos].replayCollection[i].name == RecordingManager.instance.playerFileName)
                     {
                         Debug.Log("PlrReplayFinished");
                         RecordingManager.instance.PlrReplayFinished();

@@ -75,10 +75,16 @@ public class OpponentVehicle : Vehicle
 	}
 	
 	IEnumerator HandleCrashEvent(){
+			int crashed = crashFlag;
 			yield return new WaitForSeconds(crashFlag == 1 ? 0.2f : 1);
+			// A crash or recovery that came while waiting takes over from this one.
+			if(crashed != crashFlag)
+				yield break;
 			transform.GetChild(0).gameObject.SetActive(crashFlag == 1 ? false: true);
 			opponentAnimChar.EnableAnimation();
 			if(crashFlag == 1){
+				if(ragdoll)
+					Destroy(ragdoll.gameObject);
 				ragdoll = (GameObject)Instantiate(ragdollPrefab.gameObject, new Vector3(transform.position.x,transform.position.y,transform.position.z), Quaternion.Euler(transform.transform.eulerAngles));
 				ragdoll.gameObject.SetActive(true);
 				ragdoll.GetComponent<HipsContainer>().hips.GetComponent<Rigidbody>().AddForce(Vector3.up *5000);
