@@ -19,7 +19,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; }
 		public static float timeScale { get; set; }
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
+		internal static float realtimeSinceStartup;
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 
 		internal static void Reset()
