@@ -25,8 +25,8 @@ namespace Example
 			get
 			{
 				string dir = AppContext.BaseDirectory;
-				while (dir != null && !Directory.Exists(Path.Combine(dir, "001_Pathfinding"))) dir = Path.GetDirectoryName(dir);
-				return Path.Combine(dir ?? ".", "001_Pathfinding", "StreamingAssets");
+				while (dir != null && !Directory.Exists(Path.Combine(dir, "Assembly-CSharp"))) dir = Path.GetDirectoryName(dir);
+				return Path.Combine(dir ?? ".", "Assembly-CSharp", "StreamingAssets");
 			}
 		}
 
