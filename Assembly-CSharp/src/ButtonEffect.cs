@@ -33,7 +33,7 @@ public class ButtonEffect : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,
 		}
 	}
 
-	void onClick()
+	void OnButtonDown()
 	{
 		float time = 0.08f;
 		if (this.zoomType == ZoomType.zoomOut) {
@@ -72,7 +72,7 @@ public class ButtonEffect : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,
 
 	public void OnPointerDown (PointerEventData eventData)
 	{
-		onClick ();
+		OnButtonDown ();
 	}
 
 	#endregion

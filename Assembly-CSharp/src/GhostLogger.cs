@@ -11,14 +11,14 @@ public class GhostRecordStructSerializationSurrogate : ISerializationSurrogate
 {
     public void GetObjectData(System.Object obj, SerializationInfo info, StreamingContext context)
     {
-        GhostRecordStruct _test = (GhostRecordStruct)obj;
-        info.AddValue("name", _test.name);
-        info.AddValue("skipStep", _test.skipStep);
-        info.AddValue("movements", _test.ghostMovements);
-        info.AddValue("id", _test.trackedObject.id);
-        info.AddValue("isSkinned", _test.trackedObject.isSkinned);
-        info.AddValue("isBone", _test.trackedObject.isBone);
-        info.AddValue("materials", _test.trackedObject.materialsPath);
+        GhostRecordStruct _record = (GhostRecordStruct)obj;
+        info.AddValue("name", _record.name);
+        info.AddValue("skipStep", _record.skipStep);
+        info.AddValue("movements", _record.ghostMovements);
+        info.AddValue("id", _record.trackedObject.id);
+        info.AddValue("isSkinned", _record.trackedObject.isSkinned);
+        info.AddValue("isBone", _record.trackedObject.isBone);
+        info.AddValue("materials", _record.trackedObject.materialsPath);
     }
     public System.Object SetObjectData(System.Object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
     {
@@ -115,9 +115,9 @@ sealed class Vector2SerializationSurrogate : ISerializationSurrogate
                               SerializationInfo info, StreamingContext context)
     {
 
-        Vector2 v3 = (Vector2)obj;
-        info.AddValue("x", v3.x);
-        info.AddValue("y", v3.y);
+        Vector2 v2 = (Vector2)obj;
+        info.AddValue("x", v2.x);
+        info.AddValue("y", v2.y);
     }
 
     // Method called to deserialize a Vector2 object
@@ -126,10 +126,10 @@ sealed class Vector2SerializationSurrogate : ISerializationSurrogate
                                        ISurrogateSelector selector)
     {
 
-        Vector2 v3 = (Vector2)obj;
-        v3 = new Vector2((float)info.GetDecimal("x"),
+        Vector2 v2 = (Vector2)obj;
+        v2 = new Vector2((float)info.GetDecimal("x"),
                         (float)info.GetDecimal("y"));
-        return v3;
+        return v2;
     }
 }
 sealed class Vector3SerializationSurrogate : ISerializationSurrogate

@@ -136,9 +136,9 @@ public class GhostRecordStruct
                 // written as 90 and 0.
                 for (int i = 1; i <= j; i++)
                 {
-                    float aud = prevTime + (_dt / j) * i;
+                    float frameTime = prevTime + (_dt / j) * i;
                     float rotX = prevGhostTransform.rotation.x + (_drX / j) * i;
-                    newGhostMovements[aud] = new GhostTransform(
+                    newGhostMovements[frameTime] = new GhostTransform(
                         new Vector3(prevGhostTransform.position.x + (_dx / j) * i, prevGhostTransform.position.y + (_dy / j) * i, prevGhostTransform.position.z + (_dz / j) * i),
                         prevGhostTransform.scale,
                         new Vector3(rotX, 90f, 0f),
@@ -159,18 +159,18 @@ public class GhostRecordStruct
         ghostMovements = newGhostMovements;
         // Requires at least one movement; with none, ElementAt throws. The x position of the last
         // enumerated frame is kept as distance covered.
-        float poo = ghostMovements.Keys.ElementAt(ghostMovements.Count - 1);
+        float lastKey = ghostMovements.Keys.ElementAt(ghostMovements.Count - 1);
         if(name == RecordingManager.instance.playerFileName)
         {
-            plrDistCoveredAfterReplaying = ghostMovements[poo].position.x;
+            plrDistCoveredAfterReplaying = ghostMovements[lastKey].position.x;
         }
         else if(name != RecordingManager.instance.playerFileName)
         {
-            oppDistCoveredAfterReplaying = ghostMovements[poo].position.x;
+            oppDistCoveredAfterReplaying = ghostMovements[lastKey].position.x;
         }
         else if(name == RecordingManager.instance.opponentFileName)
         {
-            oppDistCoveredAfterReplaying = ghostMovements[poo].position.x;
+            oppDistCoveredAfterReplaying = ghostMovements[lastKey].position.x;
         }
         countGhosts++;
         // countGhosts wraps to 0 after every totalGhostInOneContainer loaded structs. A value of 0

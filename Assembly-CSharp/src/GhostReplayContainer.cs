@@ -30,11 +30,11 @@ public class GhostReplayContainer
             if (_struct.recordCollection[i].trackedObject.isSkinned == true)
             {
                 replayCollection.Add(new GhostReplayStruct(_struct.recordCollection[i]));
-                var temp = replayCollection[i].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>().bones;
-                for (int j = i + 1; j <= i + temp.Length; j++)
+                var bones = replayCollection[i].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>().bones;
+                for (int j = i + 1; j <= i + bones.Length; j++)
                 {
                     replayCollection.Add(new GhostReplayStruct(_struct.recordCollection[j]));
-                    replayCollection[j].ghostObject = temp[j - i - 1].gameObject;
+                    replayCollection[j].ghostObject = bones[j - i - 1].gameObject;
                 }
                 continue;
             }
@@ -54,11 +54,11 @@ public class GhostReplayContainer
             if (_copy.replayCollection[i].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>() != null)
             {
                 replayCollection.Add(new GhostReplayStruct(_copy.replayCollection[i]));
-                var temp = replayCollection[replayCollection.Count - 1].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>().bones;
-                for (int j = i + 1; j <= i + temp.Length; j++)
+                var bones = replayCollection[replayCollection.Count - 1].ghostObject.GetComponent<UnityEngine.SkinnedMeshRenderer>().bones;
+                for (int j = i + 1; j <= i + bones.Length; j++)
                 {
                     replayCollection.Add(new GhostReplayStruct(_copy.replayCollection[j]));
-                    replayCollection[replayCollection.Count - 1].ghostObject = temp[j - i - 1].gameObject;
+                    replayCollection[replayCollection.Count - 1].ghostObject = bones[j - i - 1].gameObject;
                 }
                 continue;
             }

@@ -221,28 +221,28 @@ public class GhostTool : MonoBehaviour
         {
 			// The last element of replayCollection is the one the camera and the opponent follow.
 			// An empty collection skips all of that hookup.
-			int countSpheres = _target.replayCollection.Count;
-            if(RecordingManager.instance != null && countSpheres>0)
+			int structCount = _target.replayCollection.Count;
+            if(RecordingManager.instance != null && structCount>0)
             {
 				// Reset to 0 by OnPlayerReplayStarted.
 				countReplay++;
                 if (_target.name == RecordingManager.instance.playerFileName)
                 {
-					Camera.main.GetComponent<SmoothFollow> ().target = _target.replayCollection [countSpheres - 1].ghostObject.transform;
-					TrackTarget.instance.SetPlayer (_target.replayCollection [countSpheres - 1].ghostObject.transform, true);
-					ReplayManager.instance.playerVehicles[0].SetTarget (_target.replayCollection [countSpheres - 1].ghostObject.transform);
+					Camera.main.GetComponent<SmoothFollow> ().target = _target.replayCollection [structCount - 1].ghostObject.transform;
+					TrackTarget.instance.SetPlayer (_target.replayCollection [structCount - 1].ghostObject.transform, true);
+					ReplayManager.instance.playerVehicles[0].SetTarget (_target.replayCollection [structCount - 1].ghostObject.transform);
                 }
                 if (_target.name != RecordingManager.instance.playerFileName)
                 {
-					TrackTarget.instance.SetOpponent (_target.replayCollection [countSpheres - 1].ghostObject.transform, true);
+					TrackTarget.instance.SetOpponent (_target.replayCollection [structCount - 1].ghostObject.transform, true);
                     // ReplayManager spawns the one opponent vehicle into slot 0.
                     ReplayManager.instance.opponentVehicles[0].gameObject.SetActive(true);
-					ReplayManager.instance.opponentVehicles[0].SetTarget (_target.replayCollection [countSpheres - 1].ghostObject.transform);
+					ReplayManager.instance.opponentVehicles[0].SetTarget (_target.replayCollection [structCount - 1].ghostObject.transform);
 					// While the opponent is recorded, the camera follows the opponent ghost
 					// instead of the player's.
 					if (RecordingManager.instance.isOpponentRecording) 
 					{
-						Camera.main.GetComponent<SmoothFollow> ().target = _target.replayCollection [countSpheres - 1].ghostObject.transform;
+						Camera.main.GetComponent<SmoothFollow> ().target = _target.replayCollection [structCount - 1].ghostObject.transform;
 					}
                 }
             }

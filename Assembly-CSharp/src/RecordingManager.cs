@@ -283,9 +283,9 @@ public class RecordingManager : MonoBehaviour
 	/// <summary>
 	/// The save waits 0.2 s, so it runs after a StopRecording issued in the same frame.
 	/// </summary>
-	public void SaveRecording(string _name_1, bool status, string _name_2)
+	public void SaveRecording(string _name, bool blocking, string _saveName)
 	{
-		StartCoroutine(SaveRecordingAfterDelay(_name_1,status,_name_2));
+		StartCoroutine(SaveRecordingAfterDelay(_name,blocking,_saveName));
 	}
 
 	public void LoadReplaying(string _name)
@@ -317,10 +317,10 @@ public class RecordingManager : MonoBehaviour
 
 	#endregion
 
-	IEnumerator SaveRecordingAfterDelay(string _name_1, bool status, string _name_2)
+	IEnumerator SaveRecordingAfterDelay(string _name, bool blocking, string _saveName)
 	{
 		yield return new WaitForSeconds(0.2f);
-		GhostTool.instance.saveRecordingFromCache(_name_1, status, _name_2);
+		GhostTool.instance.saveRecordingFromCache(_name, blocking, _saveName);
 	}
 	
 	/// <summary>

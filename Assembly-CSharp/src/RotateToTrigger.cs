@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class RotateToTrigger : MonoBehaviour {
 	public Transform droppingCube;
-	Quaternion oldPosition;
+	Quaternion oldRotation;
 	bool didMoved;
 	public float xRange = -999;
 	public float yRange = -999;
@@ -13,7 +13,7 @@ public class RotateToTrigger : MonoBehaviour {
 	public float fallingTime = 1;
 	// Use this for initialization
 	void Start () {
-		oldPosition = droppingCube.rotation;
+		oldRotation = droppingCube.rotation;
 	}
 
 	/// <summary>
@@ -54,7 +54,7 @@ public class RotateToTrigger : MonoBehaviour {
 
 	void resetOnCrash(){
 		iTween.Stop(droppingCube.gameObject);
-		droppingCube.rotation = oldPosition;
+		droppingCube.rotation = oldRotation;
 		didMoved = false;
 	}
 }

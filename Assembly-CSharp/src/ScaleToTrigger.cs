@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class ScaleToTrigger : MonoBehaviour {
 	public Transform droppingCube;
-	Vector3 oldPosition;
+	Vector3 oldScale;
 	bool didMoved;
 	public float xRange = -999;
 	public float yRange = -999;
@@ -13,7 +13,7 @@ public class ScaleToTrigger : MonoBehaviour {
 	public float fallingTime = 1;
 	// Use this for initialization
 	void Start () {
-		oldPosition = droppingCube.localScale;
+		oldScale = droppingCube.localScale;
 	}
 
 	/// <summary>
@@ -54,7 +54,7 @@ public class ScaleToTrigger : MonoBehaviour {
 
 	void resetOnCrash(){
 		iTween.Stop(droppingCube.gameObject);
-		droppingCube.localScale = oldPosition;
+		droppingCube.localScale = oldScale;
 		didMoved = false;
 	}
 }
