@@ -23,7 +23,7 @@ public class FlipText : MonoBehaviour {
 
 	public void instantiateFlipText(string textName)
 	{
-		flipTextObj = Instantiate (flipTextPrefab, new Vector3 (0, 0, 0), Quaternion.identity) as Transform;
+		flipTextObj = Instantiate (flipTextPrefab, new Vector3 (0, 0, 0), Quaternion.identity);
 		RectTransform textObj = flipTextObj.GetChild (0).GetComponent<RectTransform>();
 		Vector3 actualScale = new Vector3 (textObj.localScale.x, textObj.localScale.y, textObj.localScale.z);;
 		textObj.gameObject.SetActive (true);

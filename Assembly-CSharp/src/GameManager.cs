@@ -122,7 +122,7 @@ public class GameManager : MonoBehaviour {
 		Camera.main.fieldOfView = actualCameraFOV;
 
 		// z always comes from actaulZPos, so every bike spawns at the same depth.
-		newbike = (GameObject)Instantiate (Bike [BikeSelection.selectedItem],new Vector3(newPos.x,newPos.y,actaulZPos), Quaternion.identity);
+		newbike = Instantiate (Bike [BikeSelection.selectedItem],new Vector3(newPos.x,newPos.y,actaulZPos), Quaternion.identity);
 
 		BikeController.isControllable = true;
 		Destroy (oldBike);

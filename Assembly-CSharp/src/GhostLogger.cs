@@ -126,10 +126,8 @@ sealed class Vector2SerializationSurrogate : ISerializationSurrogate
                                        ISurrogateSelector selector)
     {
 
-        Vector2 v2 = (Vector2)obj;
-        v2 = new Vector2((float)info.GetDecimal("x"),
+        return new Vector2((float)info.GetDecimal("x"),
                         (float)info.GetDecimal("y"));
-        return v2;
     }
 }
 sealed class Vector3SerializationSurrogate : ISerializationSurrogate
@@ -152,11 +150,9 @@ sealed class Vector3SerializationSurrogate : ISerializationSurrogate
                                        ISurrogateSelector selector)
     {
 
-        Vector3 v3 = (Vector3)obj;
-        v3 = new Vector3((float)info.GetDecimal("x"),
+        return new Vector3((float)info.GetDecimal("x"),
                         (float)info.GetDecimal("y"),
                         (float)info.GetDecimal("z"));
-        return v3;
     }
 }
 
@@ -180,11 +176,9 @@ sealed class Vector4SerializationSurrogate : ISerializationSurrogate
                                        ISurrogateSelector selector)
     {
 
-        Vector4 v4 = (Vector4)obj;
-        v4 = new Vector4((float)info.GetDecimal("x"),
+        return new Vector4((float)info.GetDecimal("x"),
                         (float)info.GetDecimal("y"),
                         (float)info.GetDecimal("z"),
                         (float)info.GetDecimal("w"));
-        return v4;
     }
 }

@@ -14,7 +14,7 @@ public class Initializer : MonoBehaviour {
 	
 	void Start()
 	{
-		GameObject obj = Instantiate(mainParent) as GameObject;
+		GameObject obj = Instantiate(mainParent);
 		obj.name = "MainParent";
 	}
 

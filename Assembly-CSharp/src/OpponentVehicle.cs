@@ -85,7 +85,7 @@ public class OpponentVehicle : Vehicle
 			if(crashFlag == 1){
 				if(ragdoll)
 					Destroy(ragdoll.gameObject);
-				ragdoll = (GameObject)Instantiate(ragdollPrefab.gameObject, new Vector3(transform.position.x,transform.position.y,transform.position.z), Quaternion.Euler(transform.transform.eulerAngles));
+				ragdoll = Instantiate(ragdollPrefab.gameObject, new Vector3(transform.position.x,transform.position.y,transform.position.z), Quaternion.Euler(transform.transform.eulerAngles));
 				ragdoll.gameObject.SetActive(true);
 				ragdoll.GetComponent<HipsContainer>().hips.GetComponent<Rigidbody>().AddForce(Vector3.up *5000);
 			}

@@ -38,14 +38,14 @@ public class ReplayManager : MonoBehaviour
 		// a level number of at least 1 and at least seven prefabs.
 		caclLevelNum = (caclLevelNum-1)%7;
 		print("Opp " + caclLevelNum);
-		Transform vehicle_1 = (Transform) Instantiate(_opponentVehiclesPrefab[caclLevelNum], new Vector3(0, 0, 0), _opponentVehiclesPrefab[caclLevelNum].localRotation);
+		Transform vehicle_1 = Instantiate(_opponentVehiclesPrefab[caclLevelNum], new Vector3(0, 0, 0), _opponentVehiclesPrefab[caclLevelNum].localRotation);
 		opponentVehicles[0] = vehicle_1.GetComponent<OpponentVehicle>();
 		// characterNum is 1-based.
 		opponentVehicles[0].characterNum = caclLevelNum+1;
 
 		// The player's replay vehicle is the bike picked in BikeSelection.
 		playerVehicles = new PlayerVehicle[_playersVehiclesPrefab.Length];
-		Transform vehicle_2 = (Transform) Instantiate(_playersVehiclesPrefab[BikeSelection.selectedItem], new Vector3(0, 0, 0), _playersVehiclesPrefab[BikeSelection.selectedItem].localRotation);
+		Transform vehicle_2 = Instantiate(_playersVehiclesPrefab[BikeSelection.selectedItem], new Vector3(0, 0, 0), _playersVehiclesPrefab[BikeSelection.selectedItem].localRotation);
 		playerVehicles[0] = vehicle_2.GetComponent<PlayerVehicle>();
 	}
 

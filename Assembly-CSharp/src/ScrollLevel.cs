@@ -484,7 +484,7 @@ public class ScrollLevel : MonoBehaviour {
 				}
 				// A new number label is added per unlocked level, so calling this again stacks
 				// duplicates.
-				Transform text = Instantiate (textLeveNum, new Vector3(0,0,0), Quaternion.identity) as Transform;
+				Transform text = Instantiate (textLeveNum, new Vector3(0,0,0), Quaternion.identity);
 				text.SetParent (levelsImage [i].transform);
 				RectTransform rect = text.GetComponent<RectTransform> ();
 				rect.localPosition = new Vector3 (0, 20, 0);

@@ -49,7 +49,7 @@ public class SetsManager : MonoBehaviour {
         lastPosition = setReference.position.x;
 
         for (int i = 0; i < MAX_SETS; i++) {
-            _set[i] = (GameObject)Instantiate(setPrefab.gameObject, new Vector3(0, 0, 0), setPrefab.localRotation);
+            _set[i] = Instantiate(setPrefab.gameObject, new Vector3(0, 0, 0), setPrefab.localRotation);
             length = lengthObjRef.localScale.x;
             _set[i].transform.SetParent(setReference);
             _set[i].transform.position = new Vector3(lastPosition, setReference.position.y, setReference.position.z);
@@ -63,7 +63,7 @@ public class SetsManager : MonoBehaviour {
         skyLastPos = skySpawnPoint.position.x;
         for (int i = 0; i < MAX_SKYBOX; i++)
         {
-            GameObject skybox = (GameObject)Instantiate(skyPrefab.gameObject, new Vector3(0, 0, 0), skyPrefab.transform.localRotation);
+            GameObject skybox = Instantiate(skyPrefab.gameObject, new Vector3(0, 0, 0), skyPrefab.transform.localRotation);
             skybox.transform.SetParent(skySpawnPoint);
             skybox.transform.position = new Vector3(skyLastPos, skySpawnPoint.position.y, skySpawnPoint.position.z);
             skyLastPos = skybox.transform.position.x + _skyLength;

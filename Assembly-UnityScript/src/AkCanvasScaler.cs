@@ -25,8 +25,8 @@ private float bottomVar;
 	
 	public virtual void Awake(){
 var activeState=true;
-		wmult=((float)Screen.width/referenceResolution.x);
-		hmult=((float)Screen.height/referenceResolution.y);
+		wmult=(Screen.width/referenceResolution.x);
+		hmult=(Screen.height/referenceResolution.y);
 		var scaleMode=UI_SCALE_MODE;
 if(scaleMode==UiScaleMode.MatchWidth){
 					usedmult=wmult;
