@@ -137,7 +137,6 @@ public class AkButtonListener : MonoBehaviour
 			// If mouse button is up, we can EXIT, MOUSEUP, and we cannot be held.
 			if (Input.GetMouseButtonUp(0))
 			{
-				float dur = 0.08f;
 				isButtonPressed = 0;
 				mouseStatus = 0;
 
@@ -221,7 +220,6 @@ public class AkButtonListener : MonoBehaviour
 			else if (isSelected == 1)
 			{
 				isSelected = 0;
-			float dur = 0.08f;
 			if (scaleOnHold) {
 				}
 				

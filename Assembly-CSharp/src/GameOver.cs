@@ -70,7 +70,6 @@ public class GameOver : MonoBehaviour {
 
 		int val = GamePlayUIManager.score;
 		float sec = 1;
-		Vector3 actualPos = score.rectTransform.localPosition;
 		float dur = sec / val;
 		print (GamePlayUIManager.score);
 		score.text = "0";
@@ -106,8 +105,7 @@ public class GameOver : MonoBehaviour {
 		yield return new WaitForSeconds (delay);
 		float dur = 0.5f;
 		if (val == 1) {
-            var a = PlayerPrefs.GetInt("BestFlipScore");
-            newRecordScore.GetChild (0).gameObject.GetComponent<Text>().text = "Best Score \n" + a;
+            newRecordScore.GetChild (0).gameObject.GetComponent<Text>().text = "Best Score \n" + PlayerPrefs.GetInt("BestFlipScore");
 			newRecordScore.gameObject.SetActive (true);
 			newRecordScore.GetComponent<RectTransform> ().localScale = new Vector3 (3f, 3f, 3f);
 

@@ -67,7 +67,6 @@ public class LevelCompleted : MonoBehaviour {
 	}
 
 	IEnumerator FadeIn(Image img) {
-		float duration = 2f; // seconds
 		float speed=0;
 		while(img.color.a <1) {
 			speed += 0.16666667f;

@@ -30,8 +30,7 @@ public class LoadingBar : MonoBehaviour {
 
 		} else {
 
-			Transform pr = transform.parent;
-			pr.parent.gameObject.SetActive (false);
+			transform.parent.parent.gameObject.SetActive (false);
 		}
 	}
 	
@@ -77,8 +76,7 @@ public class LoadingBar : MonoBehaviour {
 		yield return new WaitForSeconds (dur);
 		LoadingCompleted ();
 		isLoading = false;
-		Transform par = transform.parent;
-		par.parent.gameObject.SetActive (false);
+		transform.parent.parent.gameObject.SetActive (false);
 
 	}
 

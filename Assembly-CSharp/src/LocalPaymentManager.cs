@@ -30,9 +30,8 @@ public class LocalPaymentManager : MonoBehaviour {
         }
 	}
 	
-	void OnPurchaseFinished(UM_PurchaseResult e) {
-        Debug.Log("...........OnPurchaseFinished " + e.isSuccess);
-        var result = e;
+	void OnPurchaseFinished(UM_PurchaseResult result) {
+        Debug.Log("...........OnPurchaseFinished " + result.isSuccess);
         if (result.isSuccess)
         {
             JCBridge.inAppResponse = (UltimateMobileSettings.Instance.InAppProducts.IndexOf(result.product) + 1);

@@ -14,7 +14,6 @@ public class PlayerAnimationHandler : AnimationHandler {
 		
 		
 		if (leftRightAnimation == true) {
-			float inputValue =  Mathf.Lerp(0.0f,inputSteer,Time.deltaTime * 60);
 			leanLeft.normalizedTime = -inputSteer;
 			leanRight.normalizedTime = inputSteer;	
 		}

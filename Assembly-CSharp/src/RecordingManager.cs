@@ -465,11 +465,6 @@ public class RecordingManager : MonoBehaviour
 			StopRecording(opponentFileName);
 			SaveRecording(opponentFileName, false, opponentFileName);
 		}
-
-        if (GhostDataHandler.IsCached(playerFileName))
-        {
-            GhostRecordContainer gp = GhostDataHandler.SaveCache[playerFileName];
-        }
 	}
 
 	public void PlayerReplayStarted()

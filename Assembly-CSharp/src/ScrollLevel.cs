@@ -79,8 +79,6 @@ public class ScrollLevel : MonoBehaviour {
 
 		isSetArranged = true;
 
-		float sizeX 		= rectTransform.sizeDelta.x * rectTransform.localScale.x;
-		float sizeY 		= rectTransform.sizeDelta.y * rectTransform.localScale.y;
 		// Centred rectangle in screen pixels, tested against raw touch and mouse positions.
 		setsRect			= new Rect (Screen.width / 2 - LEVELSETSIZE.x / 2, Screen.height / 2 - LEVELSETSIZE.y / 2, LEVELSETSIZE.x, LEVELSETSIZE.y);
 

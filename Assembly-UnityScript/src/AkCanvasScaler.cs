@@ -24,19 +24,17 @@ private float bottomVar;
 	public Vector2 referenceResolution;
 	
 	public virtual void Awake(){
-var activeState=true;
 		wmult=(Screen.width/referenceResolution.x);
 		hmult=(Screen.height/referenceResolution.y);
-		var scaleMode=UI_SCALE_MODE;
-if(scaleMode==UiScaleMode.MatchWidth){
+if(UI_SCALE_MODE==UiScaleMode.MatchWidth){
 					usedmult=wmult;
 					hmult=wmult;
 
-				}else if(scaleMode==UiScaleMode.MatchHeight){
+				}else if(UI_SCALE_MODE==UiScaleMode.MatchHeight){
 					usedmult=hmult;
 					wmult=hmult;
 
-				}else if(scaleMode==UiScaleMode.Stretch){
+				}else if(UI_SCALE_MODE==UiScaleMode.Stretch){
 					
 				}
 var childIndex=0;
@@ -47,34 +45,30 @@ for(;childIndex<this.transform.GetChildCount();childIndex++){
 var height=child.sizeDelta.y*child.localScale.y;
 Vector2 size;size= new Vector2(width, height) ;
 if(this.transform.GetChild(childIndex).transform.gameObject.activeSelf==true){
-				var oldMode=UI_SCALE_MODE;
-if(oldMode==UiScaleMode.MatchWidth){
+if(UI_SCALE_MODE==UiScaleMode.MatchWidth){
 					if(oldHighest<(child.anchoredPosition.y+size.y/2)) oldHighest=(child.anchoredPosition.y+size.y/2);
 					if(oldLowest>(child.anchoredPosition.y-size.y/2)) oldLowest=(child.anchoredPosition.y-size.y/2);
 
-				}else if(oldMode==UiScaleMode.MatchHeight){
+				}else if(UI_SCALE_MODE==UiScaleMode.MatchHeight){
 					if(oldHighest<(child.anchoredPosition.x+size.x/2)) oldHighest=(child.anchoredPosition.x+size.x/2);
 					if(oldLowest>(child.anchoredPosition.x-size.x/2)) oldLowest=(child.anchoredPosition.x-size.x/2);
 
 				}
 			}
-var scaledX=child.anchoredPosition.x*wmult;
 Vector2 positionX;positionX= child.anchoredPosition ;
-positionX.x=scaledX;
+positionX.x*=wmult;
 child.anchoredPosition = positionX;
-var scaledY=child.anchoredPosition.y*hmult;
 Vector2 positionY;positionY= child.anchoredPosition ;
-positionY.y=scaledY;
+positionY.y*=hmult;
 child.anchoredPosition = positionY;
 child.localScale = new Vector3(child.localScale.x*wmult, child.localScale.y*hmult, child.localScale.z);
 	
-if(this.transform.GetChild(childIndex).transform.gameObject.activeSelf==activeState){
-				var newMode=UI_SCALE_MODE;
-if(newMode==UiScaleMode.MatchWidth){
+if(this.transform.GetChild(childIndex).transform.gameObject.activeSelf){
+if(UI_SCALE_MODE==UiScaleMode.MatchWidth){
 					if(newHighest<(child.anchoredPosition.y+size.y*usedmult/2)) newHighest=(child.anchoredPosition.y+size.y*usedmult/2);
 					if(newLowest>(child.anchoredPosition.y-size.y*usedmult/2)) newLowest=(child.anchoredPosition.y-size.y*usedmult/2);
 
-				}else if(newMode==UiScaleMode.MatchHeight){
+				}else if(UI_SCALE_MODE==UiScaleMode.MatchHeight){
 					if(newHighest<(child.anchoredPosition.x+size.x*usedmult/2)) newHighest=(child.anchoredPosition.x+size.x*usedmult/2);
 					if(newLowest>(child.anchoredPosition.x-size.x*usedmult/2)) newLowest=(child.anchoredPosition.x-size.x*usedmult/2);
 
@@ -82,15 +76,14 @@ if(newMode==UiScaleMode.MatchWidth){
 
 			}
 }
-var gapMode=UI_SCALE_MODE;
-if(gapMode==UiScaleMode.MatchWidth){
+if(UI_SCALE_MODE==UiScaleMode.MatchWidth){
 				highGapPercent=(oldHighest/(referenceResolution.y*0.5f));
 				lowGapPercent=(-oldLowest/(referenceResolution.y*0.5f));
 			
 				topVar=(Screen.height*highGapPercent/2-newHighest);
 				bottomVar=(-(Screen.height*lowGapPercent/2)-newLowest);
 
-			}else if(gapMode==UiScaleMode.MatchHeight){
+			}else if(UI_SCALE_MODE==UiScaleMode.MatchHeight){
 				highGapPercent=(oldHighest/(referenceResolution.x*0.5f));
 				lowGapPercent=(-oldLowest/(referenceResolution.x*0.5f));
 			
@@ -102,32 +95,27 @@ childIndex=0;
 for(;childIndex<this.transform.GetChildCount();childIndex++){
 			var child=((RectTransform)this.transform.GetChild(childIndex));
 
-var shiftMode=UI_SCALE_MODE;
-if(shiftMode==UiScaleMode.MatchWidth){
+if(UI_SCALE_MODE==UiScaleMode.MatchWidth){
 				if(child.anchoredPosition.y>0){
-					var topY=child.anchoredPosition.y+topVar;
 Vector2 topPosition;topPosition= child.anchoredPosition ;
-topPosition.y=topY;
+topPosition.y+=topVar;
 child.anchoredPosition = topPosition;
 				}
 				if(child.anchoredPosition.y<0){
-					var bottomY=child.anchoredPosition.y+bottomVar;
 Vector2 bottomPosition;bottomPosition= child.anchoredPosition ;
-bottomPosition.y=bottomY;
+bottomPosition.y+=bottomVar;
 child.anchoredPosition = bottomPosition;
 				}
 
-			}else if(shiftMode==UiScaleMode.MatchHeight){
+			}else if(UI_SCALE_MODE==UiScaleMode.MatchHeight){
 				if(child.anchoredPosition.x>0){
-				var topX=child.anchoredPosition.x+topVar;
 Vector2 topPosition;topPosition= child.anchoredPosition ;
-topPosition.x=topX;
+topPosition.x+=topVar;
 child.anchoredPosition = topPosition;
 				}
 				if(child.anchoredPosition.x<0){
-				var bottomX=child.anchoredPosition.x+bottomVar;
 Vector2 bottomPosition;bottomPosition= child.anchoredPosition ;
-bottomPosition.x=bottomX;
+bottomPosition.x+=bottomVar;
 child.anchoredPosition = bottomPosition;
 				}
 

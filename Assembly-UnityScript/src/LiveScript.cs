@@ -6,8 +6,7 @@ public class LiveScript : MonoBehaviour {
 	public static bool isCreated = false;
 	
 	public virtual void Awake (){
-bool createdState=true;
-if(isCreated == createdState)
+if(isCreated)
 			Destroy(gameObject);
 		else{
 			DontDestroyOnLoad(gameObject);

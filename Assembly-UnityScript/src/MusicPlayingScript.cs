@@ -13,13 +13,12 @@ public class MusicPlayingScript : MonoBehaviour {
 	public static MusicPlayingScript instance;
 	
 		public virtual void Awake (){
-bool createdState=true;
 			targetMusicFlag = "menu";
-			if(isCreated != createdState) instance = this;
+			if(!isCreated) instance = this;
 			
 			DontDestroyOnLoad(transform.gameObject);
 			
-			if(isCreated == createdState)
+			if(isCreated)
 				Destroy(transform.gameObject);
 			isCreated = true;		
 		}
