@@ -1,5 +1,5 @@
-// Gameplay jobs J6-J13 (level start, riding and flips, coins, crash, checkpoints, finish, pause and
-// leave, endless) played in the example's level scenes.
+// Gameplay (level start, riding and flips, coins, crash, checkpoints, finish, pause and leave,
+// endless) played in the example's level scenes.
 using System.Linq;
 using UnityEngine;
 using Xunit;

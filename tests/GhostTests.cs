@@ -1,4 +1,4 @@
-// Ghost files (J14) and the opponent race with its replays (J15).
+// Ghost files and the opponent race with its replays.
 using System;
 using System.IO;
 using System.Linq;

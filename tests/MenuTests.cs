@@ -1,4 +1,4 @@
-// Jobs J1-J5: main menu, sound, level select, bike select, loading screen.
+// Main menu, sound, level select, bike select, loading screen.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

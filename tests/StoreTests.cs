@@ -1,4 +1,4 @@
-// Jobs J16-J19: purchases, ads, share/rate/more apps, leaderboard and analytics.
+// Purchases, ads, share/rate/more apps, leaderboard and analytics.
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;

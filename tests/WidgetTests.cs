@@ -1,5 +1,5 @@
-// Issue 10 (J20-J24): UI widgets, cameras and followers, animation and scenery, developer
-// switches and helpers, in small scenes built with the example's helpers or in its own scenes.
+// UI widgets, cameras and followers, animation and scenery, developer switches and helpers, in
+// small scenes built with the example's helpers or in its own scenes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

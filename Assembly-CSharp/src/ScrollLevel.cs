@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Horizontal pager of level pages, each 1024 local units wide. Arcade has three pages (30 levels),
-/// otherwise two (20). Releasing a drag snaps to the nearest page.
+/// Horizontal pager of level pages, each 1024 local units wide. The racing mode has three pages
+/// (30 levels), otherwise two (20). Releasing a drag snaps to the nearest page.
 /// </summary>
 public class ScrollLevel : MonoBehaviour {
 
@@ -212,7 +212,7 @@ public class ScrollLevel : MonoBehaviour {
 
 						speed = 0;
 						// Number of pages scrolled. For example, x = -1300 gives 1.27, which snaps
-						// to -1024. Page 2 is only a target in Arcade.
+						// to -1024. Page 2 is only a target in racing.
 						float offset = -1*rectTransform.localPosition.x / 1024; 
 						isPressed = false;
 						if(offset <= 0.5f) {
