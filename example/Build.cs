@@ -22,8 +22,7 @@ namespace Example
 		/// <summary>A screen-space canvas: its centre is the screen's centre, one unit is one pixel.</summary>
 		public static RectTransform Canvas(string name = "Canvas")
 		{
-			RectTransform canvas = Rect(name, null, Screen.width / 2f, Screen.height / 2f, Screen.width, Screen.height);
-			return canvas;
+			return Rect(name, null, Screen.width / 2f, Screen.height / 2f, Screen.width, Screen.height);
 		}
 
 		public static RectTransform Rect(string name, Transform parent, float x = 0f, float y = 0f, float w = 100f, float h = 50f)
